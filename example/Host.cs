@@ -17,7 +17,7 @@ public static class Host
 {
     // Rewards and purchases come from the ad network and the store, never from a click.
     static readonly string[] callbacks = { "WatchVedioSuccessfully", "RewardUser", "OnPurchaseComplete", "ProcessPurchase", "VideoWatched" };
-    static readonly string[] hidden = { "onScreenItems", "PuringButton", "flourParticle", "flourBowl", "oilDrop", "FruitInBowl",
+    static readonly string[] hidden = { "flourParticle", "flourBowl", "oilDrop", "FruitInBowl",
         "mixtureinBowl", "NextButton", "timer", "cakeShaper2", "doorClosed", "shapeMakerGesture", "button2Gesture" };
 
     public static void Main()
