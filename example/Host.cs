@@ -1,7 +1,8 @@
 // The console host: plays Unity's part for the game's scripts. It builds the scene in code, as Unity
 // would load it, runs the frame loop and delivers typed input, one command a line:
 //   NAME METHOD [ARG]  a click, press/release or drop: METHOD on the active object NAME (a name, or a
-//                      path a/b ending in it); ARG is another object, a number, a word or a GameState
+//                      path a/b ending in it), or on the screen above the button NAME that it is wired to;
+//                      ARG is another object, a number, a word or a GameState
 //   wait S             runs S seconds of game time
 //   show NAME          prints the object's state
 // After each command it prints the navigation stack, bottom to top.
@@ -18,7 +19,15 @@ public static class Host
     // Rewards and purchases come from the ad network and the store, never from a click.
     static readonly string[] callbacks = { "WatchVedioSuccessfully", "RewardUser", "OnPurchaseComplete", "ProcessPurchase", "VideoWatched" };
     static readonly string[] hidden = { "flourParticle", "flourBowl", "oilDrop", "FruitInBowl",
-        "mixtureinBowl", "NextButton", "timer", "cakeShaper2", "doorClosed", "shapeMakerGesture", "button2Gesture" };
+        "mixtureinBowl", "NextButton", "timer", "cakeShaper2", "doorOpen", "shapeMakerGesture", "button2Gesture" };
+    // The scene's click wiring: a screen whose field holds the button (or the grid of buttons) takes the method
+    // only as a touch on that button, while it is active and its collider, where it has one, is on.
+    static readonly Dictionary<string, string> wiring = new Dictionary<string, string>
+    {
+        ["OnCLickNextButton"] = "NextButton", ["ovenButton1"] = "button1", ["ovenButton2"] = "button2", ["DoorClosed"] = "doorClosed",
+        ["DoorOpenClicked"] = "doorOpen", ["OnPouringButtonClick"] = "PuringButton", ["DoughButtonClicked"] = "ItemsInDoughGrid",
+        ["CreamButtonClicked"] = "ItemsInCreamGrid", ["DecoButtonClicked"] = "ItemsIntopingGrid"
+    };
 
     public static void Main()
     {
@@ -76,16 +85,32 @@ public static class Host
         bool delivered = false;
         if (target != null && !callbacks.Contains(method) && (method != "OnTriggerEnter" || target.GetComponent<Collider>()?.enabled == true))
         {
-            foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
+            foreach (MonoBehaviour script in Receivers(target, method))
             {
                 MethodInfo found = Engine.FindMethod(script.GetType(), method);
                 if (found == null) continue;
-                Type[] parameters = found.GetParameters().Select(p => p.ParameterType).ToArray();
-                found.Invoke(script, BindingFlags.DoNotWrapExceptions, null, parameters.Select(p => Argument(p, arg)).ToArray(), null);
+                object[] arguments = found.GetParameters().Select(p => Argument(p.ParameterType, arg)).ToArray();
+                if (arguments.Contains(null)) continue;
+                found.Invoke(script, BindingFlags.DoNotWrapExceptions, null, arguments, null);
                 delivered = true;
             }
         }
         if (!delivered) Console.WriteLine("nothing took " + method + " on " + name);
+    }
+
+    // The target's own scripts, but a wired method goes from its button to the screen above that holds it.
+    static IEnumerable<MonoBehaviour> Receivers(GameObject target, string method)
+    {
+        bool touchable = target.GetComponent<Collider>()?.enabled != false;
+        var receivers = new List<MonoBehaviour>();
+        for (Transform step = target.transform; step != null; step = step.parent)
+            foreach (MonoBehaviour script in step.GetComponents<MonoBehaviour>())
+            {
+                object button = wiring.TryGetValue(method, out string field) ? script.GetType().GetField(field)?.GetValue(script) : null;
+                if (button == null ? step == target.transform : touchable && (button == (object)target || button is GameObject[] grid && grid.Contains(target)))
+                    receivers.Add(script);
+            }
+        return receivers;
     }
 
     static object Argument(Type type, string text)
@@ -163,6 +188,8 @@ public static class Host
                 break;
         }
         Fill(panel, root);
+        if (panel is BakingScene baking)
+            foreach (GameObject touched in new[] { baking.doorOpen, baking.doorClosed, baking.button1 }) touched.GetComponent<BoxCollider>().enabled = true;
         return panel;
     }
 

@@ -90,6 +90,8 @@ public class JobTests : GameTest
         Assert.True(Find("contents8/mixtureinBowl").activeSelf);
         Assert.True(Find("PuringButton").activeSelf);
         Run("MixingScene OnPouringButtonClick");
+        Assert.Equal(GameState.MixingScene, Top);
+        Run("PuringButton OnPouringButtonClick");
         Assert.Equal(GameState.PouringScreen, Top);
     }
 
@@ -121,13 +123,15 @@ public class JobTests : GameTest
         Assert.Equal(textures + "0", Get<UITexture>("cakeShaper").mainTexture.name);
         for (int layer = 0; layer < 3; layer++)
         {
-            Run("BakingScreen DoorClosed", "BakingScreen DoorOpenClicked");
-            Assert.False(Get<BoxCollider>("button2").enabled);
-            Run("BakingScreen ovenButton1 button1");
+            Run("doorClosed DoorClosed");
+            Assert.Equal((true, true), (Get<BoxCollider>("cakeShaper").enabled, Find("doorOpen").activeSelf));
+            Run("doorOpen DoorOpenClicked", "button2 ovenButton2 button2");
+            Assert.False(Find("timer" + layer).activeSelf);
+            Run("button1 ovenButton1 button1");
             Assert.True(Get<BoxCollider>("button2").enabled);
             Assert.Equal(textures + layer, Get<UITexture>("cakeShaper2").mainTexture.name);
-            Run("BakingScreen ovenButton2 button2", "wait 8.9");
-            Assert.True(Find("timer" + layer).activeSelf);
+            Run("button2 ovenButton2 button2", "doorClosed DoorClosed", "wait 8.9");
+            Assert.Equal((true, true, false), (Find("timer" + layer).activeSelf, Find("doorClosed").activeSelf, Find("doorOpen").activeSelf));
             Assert.Equal(GameState.BakingScreen, Top);
             Run("wait 0.2");
             Assert.False(Find("timer" + layer).activeSelf);
@@ -142,25 +146,27 @@ public class JobTests : GameTest
     [InlineData(GameState.heartDeco, 2)]
     public void Decorating_three_layers_opens_the_final_screen(GameState screen, int art)
     {
-        Run("GameNavigationController PushPanel " + screen, "wait 1");
+        Run("GameNavigationController PushPanel " + screen, "wait 1", "NextButton OnCLickNextButton", screen + " OnCLickNextButton",
+            "ItemsInCreamGrid/2 CreamButtonClicked ItemsInCreamGrid/2");
+        Assert.Null(Get<UITexture>("creamLayer1").mainTexture);
         for (int layer = 1; layer <= 3; layer++)
         {
-            Run(screen + " DoughButtonClicked ItemsInDoughGrid/1", screen + " OnClickCreamScrollButton");
+            Run("ItemsInDoughGrid/1 DoughButtonClicked ItemsInDoughGrid/1", screen + " OnClickCreamScrollButton");
             Assert.Equal((false, true), (Find("scrollPanel0").activeSelf, Find("scrollPanel1").activeSelf));
             Assert.Equal((false, true), (Find("machines0").activeSelf, Find("machines1").activeSelf));
-            Run(screen + " CreamButtonClicked ItemsInCreamGrid/2", screen + " OnClickDecoScrollButton");
+            Run("ItemsInCreamGrid/2 CreamButtonClicked ItemsInCreamGrid/2", screen + " OnClickDecoScrollButton");
             Assert.Equal(layer > 1, Find("NextButton").activeSelf);
-            Run(screen + " DecoButtonClicked ItemsIntopingGrid/1");
+            Run("ItemsIntopingGrid/1 DecoButtonClicked ItemsIntopingGrid/1");
             Assert.True(Find("NextButton").activeSelf);
             AssertPicture(art, layer, 3, 1, Get<UITexture>("doughLayer" + layer).mainTexture);
             AssertPicture(art, layer, 2, 2, Get<UITexture>("creamLayer" + layer).mainTexture);
             AssertPicture(art, layer, 1, 1, Get<UITexture>("decoLayer" + layer).mainTexture);
             Run(screen + " OnClickDounghScrollButton");
             Assert.Equal((true, false), (Find("machines0").activeSelf, Find("machines1").activeSelf));
-            Run(screen + " OnCLickNextButton", "wait 2.5");
+            Run("NextButton OnCLickNextButton", "wait 2.5");
         }
         Assert.True(Find("FinalScreen").activeSelf);
-        Run(screen + " DoughButtonClicked ItemsInDoughGrid/4");
+        Run("ItemsInDoughGrid/4 DoughButtonClicked ItemsInDoughGrid/4");
         Assert.Equal(GameState.WatchVideoPopUp, Top);
         Run("WatchVideoPopUp OnCancelButtonClicked", screen + " OnClickHomeButton");
         Assert.Equal(GameState.MainMenu, Top);
@@ -169,7 +175,7 @@ public class JobTests : GameTest
     [Fact]
     public void The_unlock_prompt_shows_the_item_and_its_buttons_close_it()
     {
-        Run("GameNavigationController PushPanel DecorationScene", "DecorationScene DoughButtonClicked ItemsInDoughGrid/3");
+        Run("GameNavigationController PushPanel DecorationScene", "ItemsInDoughGrid/3 DoughButtonClicked ItemsInDoughGrid/3");
         Assert.Equal(GameState.WatchVideoPopUp, Top);
         Assert.True(Find("DecorationScene").activeSelf);
         UITexture picture = Get<UITexture>("itemToUnlockTexture");
@@ -177,9 +183,9 @@ public class JobTests : GameTest
         Assert.Equal("Red Velvet", Get<UILabel>("itemToUnloclText").text);
         Run("WatchVideoPopUp OnCancelButtonClicked");
         Assert.Equal(GameState.DecorationScene, Top);
-        Run("DecorationScene DoughButtonClicked ItemsInDoughGrid/3", "WatchVideoPopUp OnStoreButtonClicked");
+        Run("ItemsInDoughGrid/3 DoughButtonClicked ItemsInDoughGrid/3", "WatchVideoPopUp OnStoreButtonClicked");
         Assert.Equal(new[] { GameState.MainMenu, GameState.DecorationScene, GameState.Store }, Stack.Select(panel => panel.state));
-        Run("GameNavigationController PopMenu", "DecorationScene DoughButtonClicked ItemsInDoughGrid/3", "WatchVideoPopUp OnUnlockEverythingClicked");
+        Run("GameNavigationController PopMenu", "ItemsInDoughGrid/3 DoughButtonClicked ItemsInDoughGrid/3", "WatchVideoPopUp OnUnlockEverythingClicked");
         Assert.Equal(GameState.DecorationScene, Top);
         Assert.Contains("OnPurchaseFailed", output.ToString());
         Assert.True(Game.roundL1DoughDec["3"].isLocked);
@@ -188,20 +194,20 @@ public class JobTests : GameTest
     [Fact]
     public void A_watched_video_unlocks_the_item_and_none_leaves_it_locked()
     {
-        Run("GameNavigationController PushPanel DecorationScene", "DecorationScene DoughButtonClicked ItemsInDoughGrid/3",
+        Run("GameNavigationController PushPanel DecorationScene", "ItemsInDoughGrid/3 DoughButtonClicked ItemsInDoughGrid/3",
             "WatchVideoPopUp OnWatchVideoButtonClicked", "wait 5");
         Assert.Equal(GameState.DecorationScene, Top);
         Assert.True(Game.roundL1DoughDec["3"].isLocked);
         Assert.Equal(0, PlayerPrefs.GetInt("BannerAllowed"));
         AdManager.MakeVideoAvailableForTest();
-        Run("DecorationScene DoughButtonClicked ItemsInDoughGrid/3", "WatchVideoPopUp OnWatchVideoButtonClicked", "wait 2.9");
+        Run("ItemsInDoughGrid/3 DoughButtonClicked ItemsInDoughGrid/3", "WatchVideoPopUp OnWatchVideoButtonClicked", "wait 2.9");
         Assert.True(Game.roundL1DoughDec["3"].isLocked);
         Run("wait 0.2");
         Assert.False(Game.roundL1DoughDec["3"].isLocked);
         Assert.Equal(GameState.CongratzPopup, Top);
         Assert.False(Find("ItemsInDoughGrid/3/lock").activeSelf);
         Assert.True(Find("ItemsInDoughGrid/4/lock").activeSelf);
-        Run("wait 6.1", "DecorationScene DoughButtonClicked ItemsInDoughGrid/3");
+        Run("wait 6.1", "ItemsInDoughGrid/3 DoughButtonClicked ItemsInDoughGrid/3");
         Assert.Equal(GameState.DecorationScene, Top);
         AssertPicture(1, 1, 3, 3, Get<UITexture>("doughLayer1").mainTexture);
     }
@@ -233,8 +239,8 @@ public class JobTests : GameTest
     {
         Game.cakeNumber = cake;
         Run("GameNavigationController PushPanel SelectionScene", "GameNavigationController PushPanel DecorationScene",
-            "DecorationScene DoughButtonClicked ItemsInDoughGrid/2");
-        for (int layer = 1; layer <= 3; layer++) Run("DecorationScene OnCLickNextButton", "wait 2.5");
+            "ItemsInDoughGrid/2 DoughButtonClicked ItemsInDoughGrid/2", "DecorationScene OnClickDecoScrollButton", "ItemsIntopingGrid/1 DecoButtonClicked ItemsIntopingGrid/1");
+        for (int layer = 1; layer <= 3; layer++) Run("NextButton OnCLickNextButton", "wait 2.5");
         Transform copy = Find("FinalScreen/CakeParent/cake").transform;
         Assert.Equal(new[] { new Vector3(x1, y1, 0), new Vector3(x2, y2, 0), new Vector3(x3, y3, 0) },
             Enumerable.Range(0, copy.childCount).Select(i => copy.GetChild(i).localPosition));
@@ -244,8 +250,8 @@ public class JobTests : GameTest
         Assert.Contains("OpenURL: market://details?id=com.example.bakinggame", output.ToString());
         Run("FinalScreen RetryButton");
         Assert.Equal(GameState.SelectionScene, Top);
-        Run("GameNavigationController PushPanel DecorationScene", "DecorationScene OnCLickNextButton", "DecorationScene OnCLickNextButton",
-            "DecorationScene OnCLickNextButton", "wait 1", "FinalScreen MainMenuButton");
+        Run("GameNavigationController PushPanel DecorationScene", "DecorationScene OnClickDecoScrollButton", "ItemsIntopingGrid/1 DecoButtonClicked ItemsIntopingGrid/1",
+            "NextButton OnCLickNextButton", "NextButton OnCLickNextButton", "NextButton OnCLickNextButton", "wait 1", "FinalScreen MainMenuButton");
         Assert.Equal(GameState.MainMenu, Top);
     }
 
@@ -253,12 +259,13 @@ public class JobTests : GameTest
     public void The_store_sells_the_products_unpaid_by_default_and_a_paid_unlock_all_opens_everything()
     {
         Run("Purchaser BuyConsumable", "Purchaser BuySubscription", "Purchaser BuyCoinPackageTwo");
-        foreach (string product in new[] { "consumable", "subscription", "com.calreno.kitchenqueen.coinpackagetwo" })
+        foreach (string product in new[] { Purchaser.kProductIDConsumable, Purchaser.kProductIDSubscription, Purchaser.coinPackageTwoConsumable })
             Assert.Contains("Purchasing product asychronously: '" + product + "'", output.ToString());
-        Run("GameNavigationController PushPanel heartDeco", "heartDeco DecoButtonClicked ItemsIntopingGrid/4", "WatchVideoPopUp OnUnlockEverythingClicked");
+        Run("GameNavigationController PushPanel heartDeco", "heartDeco OnClickDecoScrollButton", "ItemsIntopingGrid/4 DecoButtonClicked ItemsIntopingGrid/4",
+            "WatchVideoPopUp OnUnlockEverythingClicked");
         Assert.Equal(18, AllItems().Count(item => item.isLocked));
         UnityPurchasing.SetStorePaysForTest(true);
-        Run("heartDeco DecoButtonClicked ItemsIntopingGrid/4", "WatchVideoPopUp OnUnlockEverythingClicked");
+        Run("ItemsIntopingGrid/4 DecoButtonClicked ItemsIntopingGrid/4", "WatchVideoPopUp OnUnlockEverythingClicked");
         Assert.DoesNotContain(AllItems(), item => item.isLocked);
         Assert.Equal(1, PlayerPrefs.GetInt("BannerAllowed"));
         Assert.False(Find("ItemsIntopingGrid/4/lock").activeSelf);

@@ -39,12 +39,12 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void A_tool_dropped_in_its_first_second_does_nothing()
+    public void A_tool_dropped_in_its_first_second_or_onto_no_collider_does_nothing()
     {
         Run("GameNavigationController PushPanel SelectionScene", "SelectionScene OnClickedCake 0", "wait 2.6",
             "BakingPowder OnTriggerEnter bowl", "wait 1");
         Assert.False(Find("contents0/flourParticle").activeSelf);
-        Run("BakingPowder OnTriggerEnter bowl", "wait 1");
+        Run("BakingPowder OnTriggerEnter PuringButton", "BakingPowder OnTriggerEnter bowl", "wait 1");
         Assert.True(Find("contents0/flourParticle").activeSelf);
     }
 
