@@ -248,6 +248,7 @@ public class FlowerCakeDecoration : BasePanel
 		{
 			tyres[i].gameObject.GetComponent<TweenRotation>().PlayForward();
 		}
+		CancelInvoke("stopTyres");
 		Invoke("stopTyres",1.5f);
 	}
 	void stopTyres()
@@ -264,6 +265,7 @@ public class FlowerCakeDecoration : BasePanel
 		// Increment comes first, so the value checked is the layer just moved to: 2 and 3 slide
 		// the old layer out and the new one to the centre, and anything above 3 ends the cake.
 		layerNo=layerNo+1;
+		NextButton.SetActive(false);
 		Singleton<SoundManager>.Instance.PlayButtonClickSound();
 
 		if(layerNo>3)

@@ -238,6 +238,7 @@ public class HeartCakeDEco : BasePanel
 		{
 			tyres[i].gameObject.GetComponent<TweenRotation>().PlayForward();
 		}
+		CancelInvoke("stopTyres");
 		Invoke("stopTyres",1.5f);
 	}
 	void stopTyres()
@@ -254,6 +255,7 @@ public class HeartCakeDEco : BasePanel
 		// Increment comes first: 2 and 3 swap the old layer out and the new one in, and anything
 		// above 3 sends the last layer off and opens the final screen.
 		layerNo=layerNo+1;
+		NextButton.SetActive(false);
 		Singleton<SoundManager>.Instance.PlayButtonClickSound();
 
 		if(layerNo>3)

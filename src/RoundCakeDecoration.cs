@@ -174,6 +174,7 @@ public class RoundCakeDecoration : BasePanel {
 		for(int i = 0; i < tyres.Length; i++){
 			tyres[i].GetComponent<TweenRotation>().PlayForward();
 		}
+		CancelInvoke("stopTyres");
 		Invoke("stopTyres",1.5f);
 	}
 
@@ -188,6 +189,7 @@ public class RoundCakeDecoration : BasePanel {
 
 	public void OnCLickNextButton(){
 		layerNo++;
+		NextButton.SetActive(false);
 		Singleton<SoundManager>.Instance.PlayButtonClickSound();
 		if(layerNo > 3){
 			TweenPosition.Begin(cakeLayer3, 0.3f, goingPlacement.transform.position, true);

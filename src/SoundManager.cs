@@ -59,8 +59,8 @@ public class SoundManager : Singleton<SoundManager>
         	PlayBackgroundSound();
 
 		
-		// The background methods only assign a clip, so this is where the music starts. A source
-		// that is already playing is left as it is.
+		// The background methods start no source that was stopped, so this is where the music
+		// starts. A source that is already playing is left as it is.
 		if(!GetComponent<AudioSource>().isPlaying)
 			GetComponent<AudioSource>().Play();
     }
@@ -140,24 +140,34 @@ public class SoundManager : Singleton<SoundManager>
 	
 	public void PlayBackgroundSound()
     {        
-        // This only swaps the clip and does not start playback.
+        // This swaps the clip; music that was playing goes on with the new clip, and a stopped
+        // source is not started.
         if (gameBGSound)
         {
+            bool wasPlaying = GetComponent<AudioSource>().isPlaying;
             GetComponent<AudioSource>().clip = gameBGSound;
+            if (wasPlaying)
+                GetComponent<AudioSource>().Play();
         }
     }
     public void PlayEndGameSound()
     {
         if (endGameBGSound)
         {
+			bool wasPlaying = GetComponent<AudioSource>().isPlaying;
 			GetComponent<AudioSource>().clip = endGameBGSound;
+			if (wasPlaying)
+				GetComponent<AudioSource>().Play();
         }
     }
     public void PlayMenuBackgroundSound()
     {
         if (menuBGSound)
         {
+            bool wasPlaying = GetComponent<AudioSource>().isPlaying;
             GetComponent<AudioSource>().clip = menuBGSound;
+            if (wasPlaying)
+                GetComponent<AudioSource>().Play();
         }
     }
 	//ButtonClicking Sound

@@ -27,6 +27,9 @@ public class JobTests : GameTest
         SoundManager sound = Singleton<SoundManager>.Instance;
         AudioSource music = sound.GetComponent<AudioSource>();
         Assert.Same(sound.gameBGSound, music.clip);
+        Run("SoundManager PlayEndGameSound");
+        Assert.Same(sound.endGameBGSound, music.clip);
+        Assert.True(music.isPlaying);
         SoundManager menu = new GameObject("menu").AddComponent<SoundManager>();
         menu.isMultipleSounds = true;
         menu.menuBGSound = new AudioClip();
@@ -155,7 +158,7 @@ public class JobTests : GameTest
             Assert.Equal((false, true), (Find("scrollPanel0").activeSelf, Find("scrollPanel1").activeSelf));
             Assert.Equal((false, true), (Find("machines0").activeSelf, Find("machines1").activeSelf));
             Run("ItemsInCreamGrid/2 CreamButtonClicked ItemsInCreamGrid/2", screen + " OnClickDecoScrollButton");
-            Assert.Equal(layer > 1, Find("NextButton").activeSelf);
+            Assert.False(Find("NextButton").activeSelf);
             Run("ItemsIntopingGrid/1 DecoButtonClicked ItemsIntopingGrid/1");
             Assert.True(Find("NextButton").activeSelf);
             AssertPicture(art, layer, 3, 1, Get<UITexture>("doughLayer" + layer).mainTexture);
@@ -239,8 +242,8 @@ public class JobTests : GameTest
     {
         Game.cakeNumber = cake;
         Run("GameNavigationController PushPanel SelectionScene", "GameNavigationController PushPanel DecorationScene",
-            "ItemsInDoughGrid/2 DoughButtonClicked ItemsInDoughGrid/2", "DecorationScene OnClickDecoScrollButton", "ItemsIntopingGrid/1 DecoButtonClicked ItemsIntopingGrid/1");
-        for (int layer = 1; layer <= 3; layer++) Run("NextButton OnCLickNextButton", "wait 2.5");
+            "ItemsInDoughGrid/2 DoughButtonClicked ItemsInDoughGrid/2", "DecorationScene OnClickDecoScrollButton");
+        for (int layer = 1; layer <= 3; layer++) Run("ItemsIntopingGrid/1 DecoButtonClicked ItemsIntopingGrid/1", "NextButton OnCLickNextButton", "wait 2.5");
         Transform copy = Find("FinalScreen/CakeParent/cake").transform;
         Assert.Equal(new[] { new Vector3(x1, y1, 0), new Vector3(x2, y2, 0), new Vector3(x3, y3, 0) },
             Enumerable.Range(0, copy.childCount).Select(i => copy.GetChild(i).localPosition));
@@ -250,8 +253,9 @@ public class JobTests : GameTest
         Assert.Contains("OpenURL: market://details?id=com.example.bakinggame", output.ToString());
         Run("FinalScreen RetryButton");
         Assert.Equal(GameState.SelectionScene, Top);
-        Run("GameNavigationController PushPanel DecorationScene", "DecorationScene OnClickDecoScrollButton", "ItemsIntopingGrid/1 DecoButtonClicked ItemsIntopingGrid/1",
-            "NextButton OnCLickNextButton", "NextButton OnCLickNextButton", "NextButton OnCLickNextButton", "wait 1", "FinalScreen MainMenuButton");
+        Run("GameNavigationController PushPanel DecorationScene", "DecorationScene OnClickDecoScrollButton");
+        for (int layer = 1; layer <= 3; layer++) Run("ItemsIntopingGrid/1 DecoButtonClicked ItemsIntopingGrid/1", "NextButton OnCLickNextButton");
+        Run("wait 1", "FinalScreen MainMenuButton");
         Assert.Equal(GameState.MainMenu, Top);
     }
 
