@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Oven panel that bakes three cake layers in turn; cakenumber counts the layers already baked.
+/// Oven panel that bakes three cake layers in turn; bakedLayers counts the layers already baked.
 /// </summary>
 public class BakingScene : BasePanel {
 
@@ -9,7 +9,7 @@ public class BakingScene : BasePanel {
     /// Each shape array needs at least three textures, one for each layer.
     /// </summary>
     public Texture[] roundCake, flowerCake, heartCake;
-    private int cakenumber;
+    private int bakedLayers;
     public GameObject cakeplace;
     public GameObject cakeShaper;
     public GameObject doorOpen, doorClosed,doorgesture;
@@ -25,7 +25,7 @@ public class BakingScene : BasePanel {
         {
             AdManager.Instance.ShowInterstitiol();
         }
-        cakenumber = 0;
+        bakedLayers = 0;
         // GameManager.cakeNumber picks the shape: 0 round, 1 flower, 2 heart; any other value
         // leaves the texture unchanged.
         if (Singleton<GameManager>.Instance.cakeNumber == 0)
@@ -83,9 +83,9 @@ public class BakingScene : BasePanel {
     }
     public void ovenButton1(GameObject obj)
     {
-        // The texture is set before cakenumber is raised in AfterBaking, so it shows the layer
+        // The texture is set before bakedLayers is raised in AfterBaking, so it shows the layer
         // being baked now.
-        chageTheShaper2texture();
+        changeTheShaper2texture();
         obj.gameObject.GetComponent<BoxCollider>().enabled = false;
         obj.gameObject.GetComponent<UIButton>().enabled = false;
         obj.gameObject.GetComponent<TweenRotation>().PlayForward();
@@ -108,16 +108,16 @@ public class BakingScene : BasePanel {
         // Baking takes 9 s, and the timer for this layer is shown until it ends.
         Invoke("AfterBaking", 9f);
         // timer needs one entry for each layer, indexes 0 to 2.
-        timer[cakenumber].SetActive(true);
+        timer[bakedLayers].SetActive(true);
        
 
     }
     void AfterBaking()
     {
-        timer[cakenumber].SetActive(false);
-        // Raised here, so from now on cakenumber points at the next layer or reaches 3 once all
+        timer[bakedLayers].SetActive(false);
+        // Raised here, so from now on bakedLayers points at the next layer or reaches 3 once all
         // are baked.
-        cakenumber++;
+        bakedLayers++;
         cakeShaper.SetActive(false);
         // The second TweenPosition on cakeShaper2 must be turned on before the object is shown.
         cakeShaper2.gameObject.GetComponents<TweenPosition>()[1].enabled = true;
@@ -137,19 +137,19 @@ public class BakingScene : BasePanel {
         cakeShaper2.gameObject.GetComponent<TweenPosition>().PlayForward();
 
     }
-    void chageTheShaper2texture()
+    void changeTheShaper2texture()
     {
         if (Singleton<GameManager>.Instance.cakeNumber == 0)
         {
-            cakeShaper2.gameObject.GetComponent<UITexture>().mainTexture = roundCake[cakenumber];
+            cakeShaper2.gameObject.GetComponent<UITexture>().mainTexture = roundCake[bakedLayers];
         }
         else if (Singleton<GameManager>.Instance.cakeNumber == 1)
         {
-            cakeShaper2.gameObject.GetComponent<UITexture>().mainTexture = flowerCake[cakenumber];
+            cakeShaper2.gameObject.GetComponent<UITexture>().mainTexture = flowerCake[bakedLayers];
         }
         else if (Singleton<GameManager>.Instance.cakeNumber == 2)
         {
-            cakeShaper2.gameObject.GetComponent<UITexture>().mainTexture = heartCake[cakenumber];
+            cakeShaper2.gameObject.GetComponent<UITexture>().mainTexture = heartCake[bakedLayers];
         }
 
         cakeShaper2.gameObject.GetComponent<UITexture>().MakePixelPerfect();
@@ -159,15 +159,15 @@ public class BakingScene : BasePanel {
     {
         if (Singleton<GameManager>.Instance.cakeNumber == 0)
         {
-            cakeShaper.gameObject.GetComponent<UITexture>().mainTexture = roundCake[cakenumber];
+            cakeShaper.gameObject.GetComponent<UITexture>().mainTexture = roundCake[bakedLayers];
         }
         else if (Singleton<GameManager>.Instance.cakeNumber == 1)
         {
-            cakeShaper.gameObject.GetComponent<UITexture>().mainTexture = flowerCake[cakenumber];
+            cakeShaper.gameObject.GetComponent<UITexture>().mainTexture = flowerCake[bakedLayers];
         }
         else if (Singleton<GameManager>.Instance.cakeNumber == 2)
         {
-            cakeShaper.gameObject.GetComponent<UITexture>().mainTexture = heartCake[cakenumber];
+            cakeShaper.gameObject.GetComponent<UITexture>().mainTexture = heartCake[bakedLayers];
         }
         
         cakeShaper.gameObject.GetComponent<UITexture>().MakePixelPerfect();
@@ -177,9 +177,9 @@ public class BakingScene : BasePanel {
     {
         doorClosed.SetActive(true);
         doorOpen.SetActive(false);
-        // After the third layer cakenumber is 3, so the game moves on and no fourth texture is
+        // After the third layer bakedLayers is 3, so the game moves on and no fourth texture is
         // read.
-        if (cakenumber > 2)
+        if (bakedLayers > 2)
         {
             Invoke("PushTheNextPanel", .5f);
         }
