@@ -54,7 +54,7 @@ public class FlowerCakeDecoration : BasePanel
 		Singleton<SoundManager>.Instance.PlayButtonClickSound();
 		// Grid buttons are named by number; that number picks the texture file, so a non-numeric
 		// name throws here.
-		int temp=int.Parse(obj.name);
+		int itemNumber=int.Parse(obj.name);
 
 		// The button name is also the dictionary key; a name missing from the dictionary throws.
 		itemsToUnlock=Singleton<GameManager>.Instance.flowerL1DoughDec[obj.name];
@@ -65,18 +65,18 @@ public class FlowerCakeDecoration : BasePanel
 			{
 				// Texture path is "cake 3/layer N/3/<number>", with 3 as the dough folder, 2 cream
 				// and 1 topping. A missing file loads as null and leaves the layer blank.
-				doughLayer1.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 1/3/"+temp);
+				doughLayer1.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 1/3/"+itemNumber);
 				doughLayer1.gameObject.GetComponent<UITexture>().MakePixelPerfect();
 			}
 			else if(layerNo==2)
 			{
-				doughLayer2.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 2/3/"+temp);
+				doughLayer2.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 2/3/"+itemNumber);
 
 				doughLayer2.gameObject.GetComponent<UITexture>().MakePixelPerfect();
 			}
 			else if(layerNo==3)
 			{
-				doughLayer3.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 3/3/"+temp);
+				doughLayer3.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 3/3/"+itemNumber);
 				doughLayer3.gameObject.GetComponent<UITexture>().MakePixelPerfect();
 			}
 
@@ -96,23 +96,23 @@ public class FlowerCakeDecoration : BasePanel
 	public void CreamButtonClicked(GameObject obj)
 	{
 		Singleton<SoundManager>.Instance.PlayButtonClickSound();
-		int temp=int.Parse(obj.name);
+		int itemNumber=int.Parse(obj.name);
 		itemsToUnlock=Singleton<GameManager>.Instance.flowerL1CreamDec[obj.name];
 		if(Singleton<GameManager>.Instance.flowerL1CreamDec[obj.name].isLocked==false)
 		{
 			if(layerNo==1)
 			{
-				creamLayer1.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 1/2/"+temp);
+				creamLayer1.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 1/2/"+itemNumber);
 				creamLayer1.gameObject.GetComponent<UITexture>().MakePixelPerfect();
 			}
 			else if(layerNo==2)
 			{
-				creamLayer2.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 2/2/"+temp);
+				creamLayer2.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 2/2/"+itemNumber);
 				creamLayer2.gameObject.GetComponent<UITexture>().MakePixelPerfect();
 			}
 			else if(layerNo==3)
 			{
-				creamLayer3.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 3/2/"+temp);
+				creamLayer3.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 3/2/"+itemNumber);
 				creamLayer3.gameObject.GetComponent<UITexture>().MakePixelPerfect();
 			}
 
@@ -135,24 +135,24 @@ public class FlowerCakeDecoration : BasePanel
 	public void DecoButtonClicked(GameObject obj)
 	{
 		Singleton<SoundManager>.Instance.PlayButtonClickSound();
-		int temp=int.Parse(obj.name);
+		int itemNumber=int.Parse(obj.name);
 
 		itemsToUnlock=Singleton<GameManager>.Instance.flowerL1topingDec[obj.name];
 		if(Singleton<GameManager>.Instance.flowerL1topingDec[obj.name].isLocked==false)
 		{
 			if(layerNo==1)
 			{
-				decoLayer1.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 1/1/"+temp);
+				decoLayer1.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 1/1/"+itemNumber);
 				decoLayer1.gameObject.GetComponent<UITexture>().MakePixelPerfect();
 			}
 			else if(layerNo==2)
 			{
-				decoLayer2.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 2/1/"+temp);
+				decoLayer2.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 2/1/"+itemNumber);
 				decoLayer2.gameObject.GetComponent<UITexture>().MakePixelPerfect();
 			}
 			else if(layerNo==3)
 			{
-				decoLayer3.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 3/1/"+temp);
+				decoLayer3.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 3/layer 3/1/"+itemNumber);
 				decoLayer3.gameObject.GetComponent<UITexture>().MakePixelPerfect();
 			}
 			// Picking a topping is what reveals the Next button, so a layer cannot be passed until

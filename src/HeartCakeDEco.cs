@@ -50,7 +50,7 @@ public class HeartCakeDEco : BasePanel
 	{
 		Singleton<SoundManager>.Instance.PlayButtonClickSound();
 		// The button name is a number used in the texture path; a non-numeric name throws.
-		int temp=int.Parse(obj.name);
+		int itemNumber=int.Parse(obj.name);
 
 		// The button name is also the dictionary key; a name missing from the dictionary throws.
 		itemsToUnlock=Singleton<GameManager>.Instance.heartL1DoughDec[obj.name];
@@ -60,16 +60,16 @@ public class HeartCakeDEco : BasePanel
 			{
 				// Dough textures here keep the widget's current size, as MakePixelPerfect is not
 				// called.
-				doughLayer1.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 1/3/"+temp);
+				doughLayer1.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 1/3/"+itemNumber);
 			}
 			else if(layerNo==2)
 			{
-				doughLayer2.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 2/3/"+temp);
+				doughLayer2.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 2/3/"+itemNumber);
 
 			}
 			else if(layerNo==3)
 			{
-				doughLayer3.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 3/3/"+temp);
+				doughLayer3.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 3/3/"+itemNumber);
 			}
 
 			EmitShineParticles.Instance.EmitTheParticles();
@@ -88,24 +88,24 @@ public class HeartCakeDEco : BasePanel
 	public void CreamButtonClicked(GameObject obj)
 	{
 		Singleton<SoundManager>.Instance.PlayButtonClickSound();
-		int temp=int.Parse(obj.name);
+		int itemNumber=int.Parse(obj.name);
 		itemsToUnlock=Singleton<GameManager>.Instance.heartL1CreamDec[obj.name];
 		if(Singleton<GameManager>.Instance.heartL1CreamDec[obj.name].isLocked==false)
 		{
 			if(layerNo==1)
 			{
 				// Path "cake 2/layer N/2/<number>": folder 2 holds cream, 3 dough and 1 topping.
-				creamLayer1.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 1/2/"+temp);
+				creamLayer1.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 1/2/"+itemNumber);
 				creamLayer1.gameObject.GetComponent<UITexture>().MakePixelPerfect();
 			}
 			else if(layerNo==2)
 			{
-				creamLayer2.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 2/2/"+temp);
+				creamLayer2.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 2/2/"+itemNumber);
 				creamLayer2.gameObject.GetComponent<UITexture>().MakePixelPerfect();
 			}
 			else if(layerNo==3)
 			{
-				creamLayer3.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 3/2/"+temp);
+				creamLayer3.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 3/2/"+itemNumber);
 				creamLayer3.gameObject.GetComponent<UITexture>().MakePixelPerfect();
 			}
 
@@ -126,22 +126,22 @@ public class HeartCakeDEco : BasePanel
 	public void DecoButtonClicked(GameObject obj)
 	{
 		Singleton<SoundManager>.Instance.PlayButtonClickSound();
-		int temp=int.Parse(obj.name);
+		int itemNumber=int.Parse(obj.name);
 
 		itemsToUnlock=Singleton<GameManager>.Instance.heartL1topingDec[obj.name];
 		if(Singleton<GameManager>.Instance.heartL1topingDec[obj.name].isLocked==false)
 		{
 			if(layerNo==1)
 			{
-				decoLayer1.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 1/1/"+temp);
+				decoLayer1.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 1/1/"+itemNumber);
 			}
 			else if(layerNo==2)
 			{
-				decoLayer2.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 2/1/"+temp);
+				decoLayer2.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 2/1/"+itemNumber);
 			}
 			else if(layerNo==3)
 			{
-				decoLayer3.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 3/1/"+temp);
+				decoLayer3.gameObject.GetComponent<UITexture>().mainTexture = Resources.Load<Texture>("cake 2/layer 3/1/"+itemNumber);
 			}
 			// Picking a topping is what reveals the Next button, so a layer cannot be passed until
 			// it has a topping.
