@@ -22,7 +22,7 @@ public class Mixture : MonoBehaviour {
 		Invoke("ActiveToolController",1);
 		// Depth 12 draws the spoon sprite above the bowl contents while it is dragged. It drops to
 		// 9 once it is placed in the bowl.
-		transform.GetChild(0).gameObject.gameObject.GetComponent<UI2DSprite>().depth=12;
+		transform.GetChild(0).gameObject.GetComponent<UI2DSprite>().depth=12;
 	    
 	}
 	public void	OnParentPress(GameObject gesture)
@@ -50,7 +50,7 @@ public class Mixture : MonoBehaviour {
 			transform.parent.gameObject.GetComponent<BoxCollider>().enabled = false;
 			transform.parent.gameObject.GetComponent<UIDragObject>().enabled=false;
 			TweenPosition.Begin (transform.parent.gameObject,0.7f,palcement.transform.position,true);
-			transform.GetChild(0).gameObject.gameObject.GetComponent<UI2DSprite>().depth=9;
+			transform.GetChild(0).gameObject.GetComponent<UI2DSprite>().depth=9;
 			// Timing: 0.7 s to reach the placement, then 5 s of mixing before StopMixture shows
 			// the next button, about 5.7 s in total.
 			Invoke("StartAnimation",0.7f);
@@ -61,7 +61,7 @@ public class Mixture : MonoBehaviour {
 	{
 		SoundManager.Instance.PlayMixtureSound();
 		allitems.SetActive(false);
-		transform.GetChild(0).gameObject.gameObject.GetComponent<UI2DSpriteAnimation>().enabled=true;
+		transform.GetChild(0).gameObject.GetComponent<UI2DSpriteAnimation>().enabled=true;
 
 		gameObject.GetComponent<TweenRotation>().PlayForward();
 		mixtureinBowl.SetActive(true);
@@ -74,17 +74,17 @@ public class Mixture : MonoBehaviour {
 		EmitShineParticles.Instance.EmitTheParticles();
 		SoundManager.Instance.StopInGameLoop();
 		mixtureinBowl.gameObject.GetComponent<UI2DSpriteAnimation>().enabled=false;
-		mixture.gameObject.GetComponent<UI2DSprite>().sprite2D=mistureOrignalSprite;
+		mixture.sprite2D=mistureOrignalSprite;
 		// Hides this tool once mixing ends, so it can't be dragged again.
-		transform.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 	void ActivePlacementItem()
 	{
 		palcement.gameObject.SetActive(true);
 		gameObject.GetComponent<UITexture>().enabled=false;
 		mixture.gameObject.SetActive(true);
-		egg.gameObject.GetComponent<UITexture>().depth=4;
-		fruit.gameObject.GetComponent<UITexture>().depth=4;
+		egg.depth=4;
+		fruit.depth=4;
 		StartCoroutine(StartMixtureAnimation());
 	}
 	/// <summary>
@@ -104,8 +104,8 @@ public class Mixture : MonoBehaviour {
 			if(flour.alpha<0.001f)
 			{
 				mixture.gameObject.GetComponent<UI2DSpriteAnimation>().enabled=false;
-				mixture.gameObject.GetComponent<UI2DSprite>().sprite2D=mistureOrignalSprite;
-				mixture.gameObject.GetComponent<UI2DSprite>().MakePixelPerfect();
+				mixture.sprite2D=mistureOrignalSprite;
+				mixture.MakePixelPerfect();
 				// This ends the loop at its next check, so SendMixtureBack is invoked only once.
 				isToolDone=true;
 				palcement.SetActive(false);
