@@ -232,8 +232,8 @@ public static class Host
                 Add(Set(deco, part + "Layer" + layer, Child(cakeLayer, part + "Layer" + layer)), typeof(UITexture));
         }
         string[] grids = { "ItemsInDoughGrid", "ItemsInCreamGrid", "ItemsIntopingGrid" };
-        var views = new GameObject[3];
-        for (int g = 0; g < 3; g++)
+        var views = new GameObject[grids.Length];
+        for (int g = 0; g < grids.Length; g++)
         {
             views[g] = Child(Child(root, "scrollPanel" + g, g == 0), "scrollViews" + g);
             Add(views[g], typeof(TweenPosition));

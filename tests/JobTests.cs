@@ -84,7 +84,7 @@ public class JobTests : GameTest
         string[] tools = { "BakingPowder", "BowlFruit", "Milk", "Milk", "BakingPowder", "Milk", "BowlFruit", "Milk", "Mixture" };
         for (int i = 0; i < tools.Length; i++)
         {
-            Assert.Equal(new[] { i }, Enumerable.Range(0, 9).Where(item => Find("onScreenItems" + item).activeSelf));
+            Assert.Equal(new[] { i }, Enumerable.Range(0, tools.Length).Where(item => Find("onScreenItems" + item).activeSelf));
             Assert.False(Find("PuringButton").activeSelf);
             Run(tools[i] + " OnTriggerEnter bowl", "wait 6.5");
         }
@@ -102,7 +102,7 @@ public class JobTests : GameTest
     public void Pouring_shows_the_bowl_of_each_shape_and_opens_baking()
     {
         string[] shapes = { "round", "flower", "heart" };
-        for (int cake = 0; cake < 3; cake++)
+        for (int cake = 0; cake < shapes.Length; cake++)
         {
             Game.cakeNumber = cake;
             Run("GameNavigationController PushPanel PouringScreen");
